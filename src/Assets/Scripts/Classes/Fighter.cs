@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class Fighter : EarthCraft 
+{
+	protected override void Fire ()
+	{
+		if(guns.Length < 1)
+		{
+			Debug.LogWarning("No guns to fire from in " + gameObject.name);
+			return;
+		}
+		
+		for(int i = 0; i < guns.Length; i++)
+		{
+			var t_bullet = TrashMan.spawn("Figher_Bullet", guns[i].position, t.rotation);
+			t_bullet.GetComponent<Bullet>().Fire(damage);
+		}
+		PlayFireSound();
+	}
+	
+	protected virtual void PlayFireSound()
+	{
+		string[] set = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
+		SoundManager.instance.PlayFx(set[Random.Range(0, 4)], 0.35f);
+	}
+}

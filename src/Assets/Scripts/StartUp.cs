@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StartUp : MonoBehaviour {
+
+    public GameObject loaderObject;
+
+    void Awake()
+    {
+        loaderObject.SetActive(true);
+    }
+}
