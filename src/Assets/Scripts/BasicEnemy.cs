@@ -100,7 +100,7 @@ public class BasicEnemy : SpaceCraft
         }
         else
         {
-            if (battleState == BattleState.Approaching)
+            if (battleState == BattleState.Attacking)
             {
                 Vector3 targetTrans = enemyCraft.transform.position;
 

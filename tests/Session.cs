@@ -1,0 +1,26 @@
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // Starts the host's own entry as a user would, with a fresh prefs file and a fixed seed.
+    public sealed class Session
+    {
+        public readonly string prefs = Path.Combine(Path.GetTempPath(), "spacedefence-" + Path.GetRandomFileName());
+
+        public string Run(string commands, params string[] options)
+        {
+            StringWriter output = new StringWriter();
+            string[] args = new string[] { "--prefs", prefs, "--seed", "1" };
+            Host.Program.Run(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(args, options)), new StringReader(commands), output);
+            return output.ToString();
+        }
+
+        public string Prefs()
+        {
+            return File.ReadAllText(prefs);
+        }
+    }
+}
