@@ -143,7 +143,7 @@ namespace UnityEngine
             pendingScene = null;
             if (!scenes.TryGetValue(name, out Action build))
             {
-                Debug.LogWarning("no scene " + name);
+                Debug.LogWarning("no scene named " + name);
                 return;
             }
             foreach (GameObject go in objects.ToArray())

@@ -82,6 +82,7 @@ public class GameData : MonoBehaviour
     public void ResetData()
     {
         PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("FirstBootUp", 1);
 
         PlayerPrefs.SetInt("spaceMoney", 1500);
         PlayerPrefs.SetInt("heighestSuccesLevel", 0);
