@@ -27,13 +27,14 @@ namespace Tests
             Assert.Contains("scene TutorialScene", s.Run("click PlayButton\nshow"));
             s.Run("click PlayButton\nclick NextButton\nclick NextButton\nclick NextButton");
             Assert.Contains("TutorialComplete=1", s.Prefs());
+            Assert.Contains("scene LevelSelect", s.Run("click PlayButton\nshow"));
         }
 
         [Fact]
         public void TogglesAreSavedAndSoundOffPlaysNothing()
         {
-            Session s = new Session();
-            s.Run("click QualityToggle\nclick SoundToggle");
+            Session s = new Session("TutorialComplete=1");
+            Assert.DoesNotContain("sound ", s.Run("click QualityToggle\nclick SoundToggle\nclick PlayButton\nclick ShopButton\nclick Hangar1Button"));
             Assert.Contains("Quality=0", s.Prefs());
             Assert.Contains("Sound=0", s.Prefs());
             string shown = s.Run("show");

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -9,6 +10,22 @@ namespace Tests
     public sealed class Session
     {
         public readonly string prefs = Path.Combine(Path.GetTempPath(), "spacedefence-" + Path.GetRandomFileName());
+
+        // A started game whose saved state then gets these KEY=VALUE entries.
+        public Session(params string[] saved)
+        {
+            if (saved.Length > 0)
+            {
+                Run("quit");
+                List<string> lines = new List<string>(File.ReadAllLines(prefs));
+                foreach (string entry in saved)
+                {
+                    lines.RemoveAll(l => l.StartsWith(entry.Split('=')[0] + "="));
+                    lines.Add(entry);
+                }
+                File.WriteAllLines(prefs, lines);
+            }
+        }
 
         public string Run(string commands, params string[] options)
         {

@@ -270,6 +270,10 @@ namespace Host
             {
                 line += ", colour " + sr.color + (sr.enabled ? string.Empty : ", hidden");
             }
+            if (go.GetComponent<Camera>() is Camera camera)
+            {
+                line += ", size " + camera.orthographicSize.ToString("F2", CultureInfo.InvariantCulture);
+            }
             string text = Scenes.TextOf(go);
             if (text != null)
             {

@@ -19,6 +19,7 @@ namespace Host
             Engine.RegisterScene("StartUp", StartUp);
             Engine.RegisterScene("Main", Home);
             Engine.RegisterScene("TutorialScene", Tutorial);
+            Engine.RegisterScene("LevelSelect", LevelSelect);
         }
 
         static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0)
