@@ -68,11 +68,12 @@ namespace Tests
         public void TutorialWalksThroughItsScreens()
         {
             Session s = new Session();
-            string output = s.Run("click PlayButton\nshow\nclick NextButton\nshow Screen1\nshow Screen2\nclick NextButton\nclick NextButton");
+            string output = s.Run("click PlayButton\nshow\nclick NextButton\nshow Screen1\nshow Screen2\nclick NextButton\nclick NextButton\nshow");
             Assert.Contains("text ScreenText1", output);
             Assert.DoesNotContain("text ScreenText2", output);
             Assert.Contains("Screen1: inactive", output);
             Assert.Contains("Screen2: active", output);
+            Assert.Contains("scene Game", output);
             Assert.Contains("TutorialComplete=1", s.Prefs());
         }
     }

@@ -126,10 +126,9 @@ namespace Host
         {
             for (int i = 0; i < frames && !Engine.quitting; i++)
             {
-                string scene = Application.loadedLevelName;
                 Engine.Frame();
                 Input.Clear();
-                if (scene != Application.loadedLevelName)
+                if (Time.timeSinceLevelLoad == 0)
                 {
                     Engine.Frame();
                 }

@@ -20,6 +20,8 @@ namespace Host
             Engine.RegisterScene("Main", Home);
             Engine.RegisterScene("TutorialScene", Tutorial);
             Engine.RegisterScene("LevelSelect", LevelSelect);
+            Engine.RegisterScene("Game", Game);
+            Prefabs();
         }
 
         static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0)

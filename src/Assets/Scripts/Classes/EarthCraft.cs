@@ -38,6 +38,7 @@ public class EarthCraft : SpaceCraft
 	public void SetStats(int dam, int hull)
 	{
 		hp = hpList[hull];
+		currentHp = hp;
 		damage = damageList[dam];
 	}
 	
