@@ -78,6 +78,7 @@ namespace Host
             manager.earthBar.transform.localScale = new Vector3(15.4f, 1, 1);
             GameObject earth = Sprite("Earth", null, 0, 0, 2).gameObject;
             manager.earthShield = Sprite("EarthShieldSprite", earth, 0, 0, 5).gameObject.AddComponent<EarthShield>();
+            manager.earthShield.hp = 10;
 
             LevelManager levels = Obj("LevelManager").AddComponent<LevelManager>();
             levels.waveBar = Sprite("WaveBar", bar, GuiX - 8.5f, 4.2f, 0.1f).gameObject.AddComponent<WaveBar>();
@@ -135,9 +136,9 @@ namespace Host
             speed.defaultImage = new Sprite("SpeedNormal");
             Tappable("PauseButton", bar, GuiX + 8, 4.3f, 0.5f).AddComponent<PauzeButton>().speedButton = speed;
 
-            Special<SpecialRebuild>("SpecialRebuild", bar, 8, "1", 30).hangars = hangars;
-            Special<SpecialShield>("SpecialShield", bar, 6.7f, "2", 45).earthShield = manager.earthShield;
-            SpecialMoon moonSpecial = Special<SpecialMoon>("SpecialMoon", bar, 5.4f, "3", 60);
+            Special<SpecialRebuild>("SpecialRebuild", bar, 8, "1", 20).hangars = hangars;
+            Special<SpecialShield>("SpecialShield", bar, 6.7f, "2", 25).earthShield = manager.earthShield;
+            SpecialMoon moonSpecial = Special<SpecialMoon>("SpecialMoon", bar, 5.4f, "3", 30);
             MoonCannon moon = Sprite("Moon", null, 5, 3.5f, 1).gameObject.AddComponent<MoonCannon>();
             moon.special = moonSpecial;
             moon.cannon = Sprite("Cannon", moon.gameObject).gameObject;
