@@ -15,7 +15,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return local; }
-            set { local = value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0 ? Quaternion.identity : value; }
+            set { local = Valid(value); }
         }
 
         // Setting the parent keeps the world position, rotation and scale.
@@ -58,7 +58,13 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentTransform == null ? local : parentTransform.rotation * local; }
-            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+            set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * Valid(value); }
+        }
+
+        // A zero quaternion, as default(Quaternion) or new Quaternion(), counts as identity.
+        static Quaternion Valid(Quaternion q)
+        {
+            return q.x == 0 && q.y == 0 && q.z == 0 && q.w == 0 ? Quaternion.identity : q;
         }
 
         public Vector3 eulerAngles
