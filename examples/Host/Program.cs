@@ -50,7 +50,14 @@ namespace Host
             string line;
             while (!Engine.quitting && (line = input.ReadLine()) != null)
             {
-                Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                try
+                {
+                    Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                }
+                catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+                {
+                    output.WriteLine("cannot read " + line + ": " + e.Message);
+                }
             }
             Engine.Quit();
             return 0;
