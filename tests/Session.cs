@@ -30,8 +30,9 @@ namespace Tests
         public string Run(string commands, params string[] options)
         {
             StringWriter output = new StringWriter();
-            string[] args = new string[] { "--prefs", prefs, "--seed", "1" };
-            Host.Program.Run(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(args, options)), new StringReader(commands), output);
+            List<string> args = new List<string> { "--prefs", prefs, "--seed", "1" };
+            args.AddRange(options);
+            Host.Program.Run(args.ToArray(), new StringReader(commands), output);
             return output.ToString();
         }
 

@@ -267,12 +267,13 @@ namespace Host
             }
             Transform t = go.transform;
             string line = name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + t.position + ", rotation " + t.eulerAngles.z.ToString("F1", CultureInfo.InvariantCulture) + ", scale " + t.localScale;
-            Sprite sprite = go.GetComponent<SpriteRenderer>() is SpriteRenderer r ? r.sprite : go.GetComponent<Image>() is Image image ? image.sprite : null;
+            SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+            Sprite sprite = sr != null ? sr.sprite : go.GetComponent<Image>() is Image image ? image.sprite : null;
             if (sprite != null)
             {
                 line += ", sprite " + sprite.name;
             }
-            if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sr)
+            if (sr != null)
             {
                 line += ", colour " + sr.color + (sr.enabled ? string.Empty : ", hidden");
             }

@@ -83,7 +83,11 @@ namespace Host
             foreach (GameObject go in Engine.objects)
             {
                 Camera c = go.GetComponent<Camera>();
-                Vector3 s = c != null && c.enabled && go.activeInHierarchy ? c.WorldToScreenPoint(p) : new Vector3(-1, -1, 0);
+                if (c == null || !c.enabled || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                Vector3 s = c.WorldToScreenPoint(p);
                 if (s.x >= 0 && s.y >= 0 && s.x <= Screen.width && s.y <= Screen.height)
                 {
                     return c;

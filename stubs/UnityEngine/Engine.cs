@@ -93,7 +93,8 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (i.owner == null || !i.owner.gameObject.activeInHierarchy || i.repeat < 0)
+                bool live = i.owner != null && i.owner.gameObject.activeInHierarchy;
+                if (!live || i.repeat < 0)
                 {
                     i.cancelled = true;
                 }
@@ -101,7 +102,7 @@ namespace UnityEngine
                 {
                     i.at += i.repeat;
                 }
-                if (i.owner != null && i.owner.gameObject.activeInHierarchy)
+                if (live)
                 {
                     Call(i.owner, i.method);
                 }
@@ -165,6 +166,7 @@ namespace UnityEngine
             {
                 building = false;
             }
+            // Each object wakes in creation order, as a scene is read in before it wakes.
             foreach (GameObject go in objects.GetRange(from, objects.Count - from))
             {
                 foreach (Component c in go.components.ToArray())
@@ -443,7 +445,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void Advance()
         {
@@ -464,8 +466,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
         Android = 11,
         LinuxPlayer = 13
     }
@@ -518,19 +518,14 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public enum TouchPhase
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch

@@ -85,11 +85,6 @@ namespace UnityEngine
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             return Engine.Clone(source, original, source.transform.localPosition, source.transform.localRotation);
         }
-
-        public override string ToString()
-        {
-            return name;
-        }
     }
 
     public sealed class GameObject : Object
@@ -102,10 +97,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public readonly Transform transform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name, params Type[] types)
         {

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main
@@ -150,7 +149,6 @@ namespace UnityEngine
     {
         public float startSize = 1;
         public bool isPlaying;
-        public int particleCount;
 
         public void Play()
         {
@@ -162,9 +160,9 @@ namespace UnityEngine
             isPlaying = false;
         }
 
+        // No particle is ever emitted here, so there are none to clear.
         public void Clear()
         {
-            particleCount = 0;
         }
     }
 
