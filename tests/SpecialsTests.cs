@@ -75,6 +75,12 @@ namespace Tests
             Assert.NotEqual(enemy[5], enemy[6]);
             Assert.Equal(3, output.Split("scene Game").Length);
             Assert.Contains("scene LevelSelect", output);
+
+            s = new Session("TutorialComplete=1", "instantRebuild=1");
+            output = s.Run(Start + "focus off\nfocus on\nwait 21\nshow SpecialRebuild\nclick CloseTutorialButton\nwait 21\nshow SpecialRebuild");
+            string[] rebuild = Lines(output, "SpecialRebuild:");
+            Assert.Contains("sprite SpecialRebuild,", rebuild[0]);
+            Assert.Contains("sprite SpecialRebuildActive,", rebuild[1]);
         }
 
         [Fact]

@@ -302,7 +302,7 @@ public class GameData : MonoBehaviour
         int oldStars = PlayerPrefs.GetInt("LevelComplete" + lvl);
         if (stars > oldStars)
         {
-            PlayerPrefs.SetInt("LevelComplete" + current.currentLevel, stars);
+            PlayerPrefs.SetInt("LevelComplete" + lvl, stars);
         }
     }
 

@@ -159,7 +159,7 @@ public class GameManager : MonoBehaviour {
     {
         if (focusStatus)
         {
-            Time.timeScale = 1;
+            Time.timeScale = isPaused ? 0 : 1;
         }
         else
         {

@@ -82,6 +82,7 @@ public class LevelManager : MonoBehaviour {
     public void StopSpawning()
     {
         StopAllCoroutines();
+        enabled = false;
     }
 
     void NewWave(Wave wave)

@@ -66,7 +66,7 @@ public class Bullet : MonoBehaviour
 	
 	private void KillThis()
 	{
-		if(attackEarth)
+		if(attackEarth && timer < 0)
 		{
 			GameManager.current.DamageEarth(damage);
 		}

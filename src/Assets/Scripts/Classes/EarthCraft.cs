@@ -88,7 +88,7 @@ public class EarthCraft : SpaceCraft
 		
 		for(int i = 0; i < guns.Length; i++)
 		{
-			TrashMan.spawn("Figher_Bullet", guns[i].position, t.rotation);
+			TrashMan.spawn("Figher_Bullet", guns[i].position, t.rotation).GetComponent<Bullet>().Fire(damage);
 		}
 	}
 

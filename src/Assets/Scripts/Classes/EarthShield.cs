@@ -90,7 +90,7 @@ public class EarthShield : MonoBehaviour
 	{
 		if(state == "Default")
 		{
-			alpha = 1;
+			alpha = hurtAlpha;
 			currHp -= dmg;
 		}
 	}

@@ -68,7 +68,7 @@ public class SpaceCraft : MonoBehaviour
 	{
 		if(AlternativeSpeed)
 		{
-		    float vel = CurrentVelocity.sqrMagnitude;
+		    float vel = CurrentVelocity.magnitude;
 		    float ang = oldAngle * Mathf.Deg2Rad;
 		    CurrentVelocity.x = vel * Mathf.Cos(ang);
 		    CurrentVelocity.y = vel * Mathf.Sin(ang);

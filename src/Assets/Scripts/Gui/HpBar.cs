@@ -20,7 +20,7 @@ public class HpBar : MonoBehaviour
 	public void DoDamage (float amount)
 	{
 		currentHP -= amount;
-		if (currentHP < 0) {
+		if (currentHP <= 0) {
 			currentHP = 0;
 			GameManager.current.GameOver ();
 		}
