@@ -102,9 +102,9 @@ public class BasicEnemy : SpaceCraft
         {
             if (battleState == BattleState.Attacking)
             {
-                Vector3 targetTrans = enemyCraft.transform.position;
+                Vector3 targetPosition = enemyCraft.transform.position;
 
-                acceleration += ((Vector2)targetTrans - (Vector2)t.position).normalized * MaxVelocity - CurrentVelocity;
+                acceleration += ((Vector2)targetPosition - (Vector2)t.position).normalized * MaxVelocity - CurrentVelocity;
             }
 
             else if (battleState == BattleState.Fleeing)

@@ -21,9 +21,9 @@ public class Bomber : EarthCraft
 
     protected virtual void PlayFireSound()
     {
-        string[] explodeSounds = { "LsrSml1", "LsrSml2", "LsrSml3", "LsrSml4" };
+        string[] fireSounds = { "LsrSml1", "LsrSml2", "LsrSml3", "LsrSml4" };
 
-        SoundManager.instance.PlayFx(explodeSounds[Random.Range(0, 4)],0.35f);
+        SoundManager.instance.PlayFx(fireSounds[Random.Range(0, 4)],0.35f);
     }
 
 }

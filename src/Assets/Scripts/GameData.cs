@@ -135,15 +135,15 @@ public class GameData : MonoBehaviour
     {
         for (int i = 1; i < 6; i++)
         {
-            int num = i - 1;
+            int index = i - 1;
 
-            hangarStats[num].hangarState = PlayerPrefs.GetInt("HangarState_" + i);
-            hangarStats[num].fighterAmount = PlayerPrefs.GetInt("HangarFighers_" + i);
-            hangarStats[num].bomberAmount = PlayerPrefs.GetInt("HangarBombers_" + i);
-            hangarStats[num].defenderAmount = PlayerPrefs.GetInt("HangarDefenders_" + i);
-            hangarStats[num].hullLevel = PlayerPrefs.GetInt("HangarHullLevel_" + i);
-            hangarStats[num].damageLevel = PlayerPrefs.GetInt("HangarDamageLevel_" + i);
-            hangarStats[num].rebuildLevel = PlayerPrefs.GetInt("HangarRebuildLevel_" + i);
+            hangarStats[index].hangarState = PlayerPrefs.GetInt("HangarState_" + i);
+            hangarStats[index].fighterAmount = PlayerPrefs.GetInt("HangarFighers_" + i);
+            hangarStats[index].bomberAmount = PlayerPrefs.GetInt("HangarBombers_" + i);
+            hangarStats[index].defenderAmount = PlayerPrefs.GetInt("HangarDefenders_" + i);
+            hangarStats[index].hullLevel = PlayerPrefs.GetInt("HangarHullLevel_" + i);
+            hangarStats[index].damageLevel = PlayerPrefs.GetInt("HangarDamageLevel_" + i);
+            hangarStats[index].rebuildLevel = PlayerPrefs.GetInt("HangarRebuildLevel_" + i);
         }
     }
 

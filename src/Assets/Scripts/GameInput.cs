@@ -119,8 +119,8 @@ public class GameInput : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c>, if the game site isn't clicked, upon collision with a UI object <c>false</c> otherwise.</returns>
 	private bool GuiPressDown(Vector2 pos) {
-		Vector3 screenPosition = guiCamera.ScreenToWorldPoint(pos);
-		Vector2 touchPos = new Vector2 (screenPosition.x, screenPosition.y);
+		Vector3 worldPosition = guiCamera.ScreenToWorldPoint(pos);
+		Vector2 touchPos = new Vector2 (worldPosition.x, worldPosition.y);
 		Collider2D rayHit = Physics2D.OverlapPoint(touchPos, inputMask);
 		if (rayHit) {
 			currentSelectedGui = rayHit.gameObject;
@@ -135,8 +135,8 @@ public class GameInput : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c>, if the game site isn't clicked,upon collision with a UI object <c>false</c> otherwise.</returns>
 	private bool GuiPressUp(Vector2 pos) {
-		Vector3 screenPosition = guiCamera.ScreenToWorldPoint(pos);
-		Vector2 touchPos = new Vector2 (screenPosition.x, screenPosition.y);
+		Vector3 worldPosition = guiCamera.ScreenToWorldPoint(pos);
+		Vector2 touchPos = new Vector2 (worldPosition.x, worldPosition.y);
 		Collider2D rayHit = Physics2D.OverlapPoint(touchPos, inputMask);
 		
 		if (rayHit) {
@@ -158,8 +158,8 @@ public class GameInput : MonoBehaviour {
 			return;
 		}
 		
-		Vector3 screenPosition = gameCamera.ScreenToWorldPoint(pos);
-		Vector2 touchPos = new Vector2 (screenPosition.x, screenPosition.y);
+		Vector3 worldPosition = gameCamera.ScreenToWorldPoint(pos);
+		Vector2 touchPos = new Vector2 (worldPosition.x, worldPosition.y);
 
 		if (selectedHangarID != -10) {		//niet boom select
 			Collider2D rayHit = Physics2D.OverlapPoint (touchPos, inputMask);
@@ -201,7 +201,7 @@ public class GameInput : MonoBehaviour {
 		}
 		
 		if (isMoving) {
-			Vector3 screenPosition = gameCamera.ScreenToWorldPoint(pos);
+			Vector3 worldPosition = gameCamera.ScreenToWorldPoint(pos);
 			
 			isMoving = false;
 			fingerID = -1;
@@ -209,10 +209,10 @@ public class GameInput : MonoBehaviour {
 			if (selectedHangarID != -1) {
 				if (Time.timeSinceLevelLoad - tapTimer < tapTime && Vector2.Distance(touchDown, pos) < tapOffset ) {
 					if (selectedHangarID == -10) {
-						MoonCannon.current.FireCannon(screenPosition);
+						MoonCannon.current.FireCannon(worldPosition);
 						selectedHangarID = -1;
 					} else {
-						selectedHangar.CreateWayPoint(screenPosition);
+						selectedHangar.CreateWayPoint(worldPosition);
 					}
 				}	
 			}

@@ -90,9 +90,9 @@ public class Hangar : MonoBehaviour {
 
 
         waypoint = transform.FindChild ("WayPoint");
-		SpriteRenderer fighterSprite = waypoint.GetComponent<SpriteRenderer>();
-		fighterSprite.sprite = typeSprites [craftType -1];
-        fighterSprite.color = hangarColor;
+		SpriteRenderer waypointSprite = waypoint.GetComponent<SpriteRenderer>();
+		waypointSprite.sprite = typeSprites [craftType -1];
+        waypointSprite.color = hangarColor;
         waypoint.gameObject.SetActive (false);
 
 		maxCrafts = GameData.current.GetCraftAmount (hangerID);

@@ -15,16 +15,16 @@ public class Defender : EarthCraft
 		
 		for(int i = 0; i < guns.Length; i++)
 		{
-			var t_bullet = TrashMan.spawn("Defender_Bullet", guns[i].position, gun.rotation);
-			t_bullet.GetComponent<Bullet>().Fire(damage);
+			var bullet = TrashMan.spawn("Defender_Bullet", guns[i].position, gun.rotation);
+			bullet.GetComponent<Bullet>().Fire(damage);
 		}
 		PlayFireSound();
 	}
 	
 	protected virtual void PlayFireSound()
 	{
-		string[] set = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
-		SoundManager.instance.PlayFx(set[Random.Range(0, 4)], 0.35f);
+		string[] fireSounds = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
+		SoundManager.instance.PlayFx(fireSounds[Random.Range(0, 4)], 0.35f);
 	}
 	
 	protected override void StartBattle( SpaceCraft e )

@@ -53,8 +53,8 @@ public class EarthCraft : SpaceCraft
 		inBattle = false;
 		trigger.doEnemyCheck = true;
 		battleState = BattleState.Attacking;
-		string[] blowSet = new string[]{"ExplSml1","ExplSml2","ExplSml3"};
-		SoundManager.instance.PlayFx(blowSet[Random.Range(0, 3)], 0.35f);
+		string[] explodeSounds = new string[]{"ExplSml1","ExplSml2","ExplSml3"};
+		SoundManager.instance.PlayFx(explodeSounds[Random.Range(0, 3)], 0.35f);
 	}
 	
 	protected override void GetAcceleration()

@@ -93,7 +93,7 @@ public class EnemyA : BasicEnemy
 	
 	protected virtual void PlayFireSound()
 	{
-		string[] set = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
-		SoundManager.instance.PlayFx(set[Random.Range(0, 4)], 0.35f);
+		string[] fireSounds = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
+		SoundManager.instance.PlayFx(fireSounds[Random.Range(0, 4)], 0.35f);
 	}
 }

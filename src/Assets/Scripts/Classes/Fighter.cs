@@ -12,15 +12,15 @@ public class Fighter : EarthCraft
 		
 		for(int i = 0; i < guns.Length; i++)
 		{
-			var t_bullet = TrashMan.spawn("Figher_Bullet", guns[i].position, t.rotation);
-			t_bullet.GetComponent<Bullet>().Fire(damage);
+			var bullet = TrashMan.spawn("Figher_Bullet", guns[i].position, t.rotation);
+			bullet.GetComponent<Bullet>().Fire(damage);
 		}
 		PlayFireSound();
 	}
 	
 	protected virtual void PlayFireSound()
 	{
-		string[] set = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
-		SoundManager.instance.PlayFx(set[Random.Range(0, 4)], 0.35f);
+		string[] fireSounds = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
+		SoundManager.instance.PlayFx(fireSounds[Random.Range(0, 4)], 0.35f);
 	}
 }

@@ -127,9 +127,9 @@ public class SelectInput : MonoBehaviour {
         {
             current_position = pos;
             current_position.z = hit_position.z = camera_position.y;
-            Vector3 pos1 = gameCamera.ScreenToWorldPoint(current_position) - gameCamera.ScreenToWorldPoint(hit_position);
-            pos1 *= -1;
-            Vector3 position = camera_position + pos1;
+            Vector3 delta_position = gameCamera.ScreenToWorldPoint(current_position) - gameCamera.ScreenToWorldPoint(hit_position);
+            delta_position *= -1;
+            Vector3 position = camera_position + delta_position;
             gameCamera.transform.position = position;
         }
         else

@@ -55,9 +55,9 @@ public class ScorePanel : MonoBehaviour
 		moneyText.text = toAddMoney.ToString ();
 		GameData.current.SetMoney (toAddMoney);
 		
-		for (int aa = 0; aa < amount; aa++) {
-			shines [aa].SetActive (true);
-			stars [aa].sprite = filledStarSprite;
+		for (int i = 0; i < amount; i++) {
+			shines [i].SetActive (true);
+			stars [i].sprite = filledStarSprite;
 		}
 		
 		foreach (GameObject obj in winObjects)
