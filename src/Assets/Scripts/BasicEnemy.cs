@@ -127,7 +127,7 @@ public class BasicEnemy : SpaceCraft
                 cohesion += (Vector2)b.t.position;
         }
 
-        cohesion /= (float)buddies.Count;
+        cohesion /= buddies.Count;
 
         return (cohesion - (Vector2)t.position).normalized;	//update acceleration
     }
@@ -276,7 +276,7 @@ public class BasicEnemy : SpaceCraft
     {
         string[] explodeSounds = { "ExplSml1", "ExplSml2", "ExplSml3" };
 
-        SoundManager.instance.PlayFx(explodeSounds[Random.Range(0, 3)],0.35f);
+        SoundManager.instance.PlayFx(explodeSounds[Random.Range(0, explodeSounds.Length)],0.35f);
 
 
     }

@@ -23,7 +23,7 @@ public class Bomber : EarthCraft
     {
         string[] fireSounds = { "LsrSml1", "LsrSml2", "LsrSml3", "LsrSml4" };
 
-        SoundManager.instance.PlayFx(fireSounds[Random.Range(0, 4)],0.35f);
+        SoundManager.instance.PlayFx(fireSounds[Random.Range(0, fireSounds.Length)],0.35f);
     }
 
 }

@@ -24,7 +24,7 @@ public class Defender : EarthCraft
 	protected virtual void PlayFireSound()
 	{
 		string[] fireSounds = new string[]{"LsrSml1","LsrSml2","LsrSml3","LsrSml4"};
-		SoundManager.instance.PlayFx(fireSounds[Random.Range(0, 4)], 0.35f);
+		SoundManager.instance.PlayFx(fireSounds[Random.Range(0, fireSounds.Length)], 0.35f);
 	}
 	
 	protected override void StartBattle( SpaceCraft e )

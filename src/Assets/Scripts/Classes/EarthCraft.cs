@@ -54,7 +54,7 @@ public class EarthCraft : SpaceCraft
 		trigger.doEnemyCheck = true;
 		battleState = BattleState.Attacking;
 		string[] explodeSounds = new string[]{"ExplSml1","ExplSml2","ExplSml3"};
-		SoundManager.instance.PlayFx(explodeSounds[Random.Range(0, 3)], 0.35f);
+		SoundManager.instance.PlayFx(explodeSounds[Random.Range(0, explodeSounds.Length)], 0.35f);
 	}
 	
 	protected override void GetAcceleration()

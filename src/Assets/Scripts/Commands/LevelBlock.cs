@@ -108,8 +108,7 @@ public class LevelBlock : MonoBehaviour {
 
             Vector3 dir = next.transform.position - transform.position;
             float a = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-            Quaternion l = Quaternion.AngleAxis(a, Vector3.forward);
-            line.transform.rotation = l;
+            line.transform.rotation = Quaternion.AngleAxis(a, Vector3.forward);
         }
     }
 

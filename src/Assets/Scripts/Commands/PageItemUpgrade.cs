@@ -43,7 +43,7 @@ public class PageItemUpgrade : MonoBehaviour {
         progressText.text = state.ToString() + GetProgress();
 
         image.sprite = (state == cost.Length) ? activeSprite : nonActiveSprite;
-        buttonObject.SetActive(false || state != cost.Length);
+        buttonObject.SetActive(state != cost.Length);
         if(state < cost.Length)
         {
             costText.text = cost[state].ToString();

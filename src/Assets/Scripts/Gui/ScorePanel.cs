@@ -109,7 +109,7 @@ public class ScorePanel : MonoBehaviour
 		
 		UnityAnalytics.CustomEvent (eventName, eventData);
 		
-		googleAnalytics.LogEvent ("InGame", "LevelComplete", "Level_" + GameData.current.currentLevel.ToString (), (long)stars);
+		googleAnalytics.LogEvent ("InGame", "LevelComplete", "Level_" + GameData.current.currentLevel.ToString (), stars);
 	}
 	
 	public void RestartGame ()
